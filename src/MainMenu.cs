@@ -24,7 +24,7 @@ public class MainMenu : MonoBehaviour
         // index still loads that scene directly.
         if (PlayerPrefs.GetInt("level1", 1) > UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings - 1)
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene(Random.Range(0, UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings - 1));
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Random.Range(1, UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings - 1));
         }
         else
         {

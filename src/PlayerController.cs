@@ -123,7 +123,9 @@ public class PlayerController : MonoBehaviour
             // The player shrinks to zero and stops while the booster rotates; the launch only
             // happens once that rotation tween completes.
             transform.DOScale(new Vector3(0, 0, 0), 0.5f).SetDelay(0.05f);
-            GetComponent<PlayerMovement>().speed = 0;    
+            GetComponent<PlayerMovement>().speed = 0;
+            // Keeps Update from putting -5 back until the launch starts the boost window.
+            startTime = float.PositiveInfinity;
             col.transform.DOLocalRotate(new Vector3(-270, 0, 0), 0.5f).SetDelay(0.01f).OnComplete(() =>
             {
                 // Negative speed moves the player down (PlayerMovement translates along up times
@@ -176,7 +178,7 @@ public class PlayerController : MonoBehaviour
     }
     /// <summary>
     /// Runs every frame, so once the boost window has passed speed is forced back to -5 on every
-    /// frame, overwriting any other speed set meanwhile.
+    /// frame; a booster holds this off from its entry until its launch.
     /// </summary>
     private void Update()
     {

@@ -16,12 +16,10 @@ public class RepeatRotation : MonoBehaviour
     }
     void Rotate()
     {
-        // The tween to toAngle starts at the same moment as the recursive call, so both tweens run
-        // on the rotation together.
+        // The next swing starts only when the swing to toAngle completes.
         transform.DORotate(fromAngle, duration).SetEase(Ease.Linear).SetDelay(1.0f).OnComplete(() =>
         {
-            transform.DORotate(toAngle, duration);
-            Rotate();
+            transform.DORotate(toAngle, duration).OnComplete(Rotate);
         });
     }
 }

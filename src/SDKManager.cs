@@ -29,3 +29,56 @@ public enum SDKType
     DEMO,
     AD
 }
+
+/// <summary>
+/// Bridge to the ad SDK on the Android side; made on first use and kept across scene loads.
+/// </summary>
+public class SDKManager : MonoBehaviour
+{
+    public SDKType sdkType = SDKType.AD;
+
+    private static SDKManager ins;
+    public static SDKManager Ins
+    {
+        get
+        {
+            if (!ins)
+            {
+                GameObject go = new GameObject("SDKManager");
+                DontDestroyOnLoad(go);
+                ins = go.AddComponent<SDKManager>();
+            }
+            return ins;
+        }
+    }
+
+    //请求广告
+    public void RequestAds(AdType adType, int id)
+    {
+        CallAndroid("RequestAds", adType.ToString(), id);
+    }
+
+    //跳转安卓页面
+    public void JumpAndroid(int id)
+    {
+        CallAndroid("JumpAndroid", id);
+    }
+
+    void CallAndroid(string method, params object[] args)
+    {
+        if (sdkType == SDKType.NONE)
+        {
+            return;
+        }
+        if (sdkType == SDKType.DEMO)
+        {
+            Debug.Log(method + "(" + string.Join(", ", args) + ")");
+            return;
+        }
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            activity.Call(method, args);
+        }
+    }
+}

@@ -178,12 +178,10 @@ public class UIManager : MonoBehaviour
         UpdateCoinsDisplay();
     }
 
-    /// <summary>
-    /// The coin label is not refreshed here; the new total shows on the next AddCoins call.
-    /// </summary>
     public void AddFinishCoins(int c)
     {
         coins += c;
+        UpdateCoinsDisplay();
     }
 
     void UpdateCoinsDisplay()
