@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -50,7 +51,8 @@ public static class Program
         var ui = UIManager.instance;
         if (game && ui)
             line += $" {game.state} player={Height("Player")} opponent={Height("opponent")} coins={ui.coinText.text} level=\"{ui.levelNumber.text}\""
-                + $" bars={ui.playerSlider.value:0.00}/{ui.opponentSlider.value:0.00} bricks={game.defaultBrickMat.mainTexture?.name}";
+                + $" bars={ui.playerSlider.value:0.00}/{ui.opponentSlider.value:0.00} bricks={game.defaultBrickMat.mainTexture?.name}"
+                + $" camera={Object.FindObjectOfType<CameraFollow>().transform.position.y:0.0}";
         var shown = panels.Select(p => GameObject.Find(p.path)).Zip(panels, (go, p) =>
             !go ? null : go.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI label && p.name != "notice" ? $"{p.name} \"{label.text}\"" : p.name);
         return line + " shown: " + string.Join(", ", shown.Where(s => s != null));

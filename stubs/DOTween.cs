@@ -6,8 +6,8 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, OutQuad }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, OutQuad }
+    public enum RotateMode { Fast }
     public delegate void TweenCallback();
 
     public class Tweener

@@ -89,6 +89,7 @@ namespace UnityEngine
 
     public static class Random
     {
+        // Seeded, so that a run of the host plays the same way each time.
         static readonly System.Random random = new System.Random(0);
         // The upper bound is excluded for ints, as in Unity.
         public static int Range(int min, int max) => random.Next(min, max);

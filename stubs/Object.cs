@@ -202,7 +202,6 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
         public Transform parent { get; private set; }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public Transform Find(string path)
