@@ -216,6 +216,25 @@ public class JobTests
     }
 
     [Fact]
+    public void TheOpponentRespawnsAboveTheBladeThatKilledItAndJumpsOffAJumper()
+    {
+        Level(play: false);
+        var opponent = Opponent;
+        Drop(opponent, -11.5f);
+        Host.Frame();
+        Assert.False(opponent.activeSelf);
+        Assert.NotNull(GameObject.Find("OpponentBreakable(Clone)"));
+        Host.Run(2.2f);
+        // 5 above the blade, which is the first child of its Circle.
+        Assert.Equal(-7, opponent.transform.position.y, 2);
+        var jumper = GameObject.Find("Jumper").transform;
+        while (jumper.position.x < 2.5f) Host.Frame();
+        Drop(opponent, jumper.position.y + 1.1f);
+        Host.Run(0.5f);
+        Assert.True(opponent.transform.position.y > jumper.position.y + 3);
+    }
+
+    [Fact]
     public void StoppingInAZoneAddsItsCoinsSlidesItAndShowsTheWinPanel()
     {
         Level();
