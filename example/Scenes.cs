@@ -115,7 +115,7 @@ public static class Scenes
                 .GetComponent<CFX_AutoRotate>().rotation = new Vector3(0, 180, 0);
         var circle = Make("Circle", Stage(gamePlay, -12), new Vector3(Middle, 0, LaneZ), typeof(Rotation));
         circle.GetComponent<Rotation>().axis = Vector3.up;
-        circle.GetComponent<Rotation>().speed = 120;
+        circle.GetComponent<Rotation>().speed = 100;
         Box(Make("Blade", circle.transform, new Vector3(1.6f, 0, 0)), "obstacle", new Vector3(3.2f, 0.4f, 0.4f));
         // A press swings into each lane and rests out of it for a second.
         var pressStage = Stage(gamePlay, -18);
@@ -129,7 +129,7 @@ public static class Scenes
         // The jumper turns half a round while a thrown player rises and falls back, so it throws once.
         var spinner = Make("Spinner", gamePlay, new Vector3(Middle, -32, LaneZ), typeof(Rotation));
         spinner.GetComponent<Rotation>().axis = Vector3.up;
-        spinner.GetComponent<Rotation>().speed = 128;
+        spinner.GetComponent<Rotation>().speed = 43;
         var jumper = Box(Make("Jumper", spinner.transform, new Vector3(-1.6f, 0, 0), typeof(Animator), typeof(AnimationCall)), "jumper", new Vector3(3.2f, 0.4f, 0.4f));
         jumper.GetComponent<AnimationCall>().delay = 1;
         // The booster's mouth stands above its pivot, so turning it takes the mouth out of the lane.
