@@ -115,7 +115,7 @@ public static class Scenes
                 .GetComponent<CFX_AutoRotate>().rotation = new Vector3(0, 180, 0);
         var circle = Make("Circle", Stage(gamePlay, -12), new Vector3(Middle, 0, LaneZ), typeof(Rotation));
         circle.GetComponent<Rotation>().axis = Vector3.up;
-        circle.GetComponent<Rotation>().speed = 100;
+        circle.GetComponent<Rotation>().speed = 140;
         Box(Make("Blade", circle.transform, new Vector3(1.6f, 0, 0)), "obstacle", new Vector3(3.2f, 0.4f, 0.4f));
         // A press swings into each lane and rests out of it for a second.
         var pressStage = Stage(gamePlay, -18);
