@@ -42,6 +42,8 @@ public static class Program
             default: throw new ArgumentException("unknown step: " + step);
         }
         Host.Frame();
+        // A click or a key may load a scene at the end of its frame: one more frame starts it.
+        if (verb == "click" || verb == "key") Host.Frame();
     }
 
     static string Status()
