@@ -44,6 +44,16 @@ public class JobTests
         return text.ToString();
     }
 
+    // Sets a body on the jumper once its arm is over the body's lane; gives the height gained.
+    static float Jump(GameObject body, Func<float, bool> armOverLane, float seconds)
+    {
+        var jumper = GameObject.Find("Jumper").transform;
+        while (!armOverLane(jumper.position.x)) Host.Frame();
+        Drop(body, jumper.position.y + 1.1f);
+        Host.Run(seconds);
+        return body.transform.position.y - jumper.position.y;
+    }
+
     // Never having braked, the player stops in the topmost zone, Loser, worth 10.
     static void Finish()
     {
@@ -114,11 +124,7 @@ public class JobTests
     public void AJumperThrowsThePlayerUp()
     {
         Level(play: false);
-        var jumper = GameObject.Find("Jumper").transform;
-        while (jumper.position.x > 0) Host.Frame();
-        Drop(Player, jumper.position.y + 1.1f);
-        Host.Run(1);
-        Assert.True(Player.transform.position.y > jumper.position.y + 5);
+        Assert.True(Jump(Player, x => x < 0, 1) > 5);
     }
 
     [Fact]
@@ -227,11 +233,7 @@ public class JobTests
         Host.Run(2.2f);
         // 5 above the blade, which is the first child of its Circle.
         Assert.Equal(-7, opponent.transform.position.y, 2);
-        var jumper = GameObject.Find("Jumper").transform;
-        while (jumper.position.x < 2.5f) Host.Frame();
-        Drop(opponent, jumper.position.y + 1.1f);
-        Host.Run(0.5f);
-        Assert.True(opponent.transform.position.y > jumper.position.y + 3);
+        Assert.True(Jump(opponent, x => x > 2.5f, 0.5f) > 3);
     }
 
     [Fact]
