@@ -55,9 +55,12 @@ public static class Program
             line += $" {game.state} player={Height("Player")} opponent={Height("opponent")} coins={ui.coinText.text} level=\"{ui.levelNumber.text}\""
                 + $" bars={ui.playerSlider.value:0.00}/{ui.opponentSlider.value:0.00} bricks={game.defaultBrickMat.mainTexture?.name}"
                 + $" camera={Object.FindObjectOfType<CameraFollow>().transform.position.y:0.0}";
-        var shown = panels.Select(p => GameObject.Find(p.path)).Zip(panels, (go, p) =>
-            !go ? null : go.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI label && p.name != "notice" ? $"{p.name} \"{label.text}\"" : p.name);
-        return line + " shown: " + string.Join(", ", shown.Where(s => s != null));
+        var shown = from p in panels
+                    let go = GameObject.Find(p.path)
+                    where go
+                    let label = go.GetComponent<TextMeshProUGUI>()
+                    select label && p.name != "notice" ? $"{p.name} \"{label.text}\"" : p.name;
+        return line + " shown: " + string.Join(", ", shown);
     }
 
     static string Height(string tag)

@@ -33,7 +33,7 @@ namespace UnityEngine
         // Starts the player afresh at a scene: nothing of an earlier run is left but PlayerPrefs.
         public static void Start(int buildIndex)
         {
-            foreach (var go in objects.ToArray()) go.Kill();
+            foreach (var go in objects.ToArray()) if (!go.transform.parent) go.Kill();
             timers.Clear();
             routines.Clear();
             DG.Tweening.Tweener.all.Clear();
