@@ -43,7 +43,6 @@ public class OpponentController : MonoBehaviour
         if (col.gameObject.CompareTag("pressObstacle"))
         {
             ParticleManager.instance.SplashEffect(false, transform.position.y);
-            FindObjectOfType<CameraFollow>().falling = false;
             OpponentSpawning(col.gameObject);
 
         }

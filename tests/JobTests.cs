@@ -222,6 +222,17 @@ public class JobTests
     }
 
     [Fact]
+    public void APressCrushingTheOpponentLeavesTheFallingPlayersCameraAlone()
+    {
+        Level();
+        var camera = Object.FindObjectOfType<CameraFollow>();
+        Drop(Opponent, -17.5f);
+        Host.Frame();
+        Assert.NotNull(GameObject.Find("Splash(Clone)"));
+        Assert.True(camera.falling);
+    }
+
+    [Fact]
     public void TheOpponentRespawnsAboveTheBladeThatKilledItAndJumpsOffAJumper()
     {
         Level(play: false);
