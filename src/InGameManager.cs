@@ -107,7 +107,7 @@ public class InGameManager : MonoBehaviour
 
 
     }
-    public IEnumerator InitiateOpponenetSpawn(Vector3 spawnPos, GameObject opponent)
+    public IEnumerator InitiateOpponentSpawn(Vector3 spawnPos, GameObject opponent)
     {
         opponentDestroyedPos = opponent.transform.position;
         opponentPartsMergePos = spawnPos;

@@ -10,7 +10,7 @@ public class OpponentController : MonoBehaviour
     [HideInInspector]
     public GameObject stopPlace;
 
-    public static OpponentController instane;
+    public static OpponentController instance;
     private void Awake()
     {
         // Looked up in Awake so Start can hide it; the stop object must exist and be tagged, or
@@ -19,9 +19,9 @@ public class OpponentController : MonoBehaviour
     }
     void Start()
     {
-        if(!instane)
+        if(!instance)
         {
-            instane = this;
+            instance = this;
         }
         opponentPos = transform.position;
 
@@ -72,7 +72,7 @@ public class OpponentController : MonoBehaviour
         // and z.
         float spawnOffset = col.transform.parent.GetChild(0).transform.position.y;
         Vector3 opponentSpawnPos = new Vector3(transform.position.x, spawnOffset + 5, transform.position.z);
-        InGameManager.instance.StartCoroutine(InGameManager.instance.InitiateOpponenetSpawn(opponentSpawnPos, this.gameObject));
+        InGameManager.instance.StartCoroutine(InGameManager.instance.InitiateOpponentSpawn(opponentSpawnPos, this.gameObject));
     }
 
 }

@@ -9,10 +9,10 @@ using UnityEngine.UI;
 public class OtherButton : MonoBehaviour
 {
     private Button wendangBtn; //隐私按钮
-    private Button kefuBth; //客服按钮
+    private Button kefuBtn; //客服按钮
 
     private GameObject KeFuPanel;
-    private GameObject YiSiPanel;
+    private GameObject YinSiPanel;
 
 
     private Button closeKeFuBtn; //关闭客服面板
@@ -30,7 +30,7 @@ public class OtherButton : MonoBehaviour
         instance = this;
         // Child paths must match the hierarchy exactly, or Awake throws.
         wendangBtn = transform.Find("YinSiBtn").GetComponent<Button>();
-        kefuBth = transform.Find("KeFuBtn").GetComponent<Button>();
+        kefuBtn = transform.Find("KeFuBtn").GetComponent<Button>();
         closeKeFuBtn = transform.Find("KeFu/Panel/Button").GetComponent<Button>();
         closeYinSiBtn = transform.Find("YinSi/Panel/Button").GetComponent<Button>();
 
@@ -42,8 +42,8 @@ public class OtherButton : MonoBehaviour
 
         KeFuPanel = transform.Find("KeFu").gameObject;
         KeFuPanel.SetActive(false);
-        YiSiPanel = transform.Find("YinSi").gameObject;
-        YiSiPanel.SetActive(false);
+        YinSiPanel = transform.Find("YinSi").gameObject;
+        YinSiPanel.SetActive(false);
 
     }
 
@@ -51,20 +51,20 @@ public class OtherButton : MonoBehaviour
     {
         Debug.Log("响应");
         wendangBtn.onClick.AddListener(wendangBtnOnClick);
-        kefuBth.onClick.AddListener(kefuBtnOnClick);
+        kefuBtn.onClick.AddListener(kefuBtnOnClick);
         closeKeFuBtn.onClick.AddListener(closeKeFuPanel);
         closeYinSiBtn.onClick.AddListener(closeYinSiPanel);
 
-        MoreBtn.onClick.AddListener(MoreBtnOnclickEnvent);
+        MoreBtn.onClick.AddListener(MoreBtnOnClickEvent);
     }
-    void MoreBtnOnclickEnvent()
+    void MoreBtnOnClickEvent()
     {
         SDKManager.Ins.JumpAndroid(3);
     }
     private void closeYinSiPanel()
     {
         IsClick = false;
-        YiSiPanel.SetActive(false);
+        YinSiPanel.SetActive(false);
         Time.timeScale = 1.0f;
     }
 
@@ -84,7 +84,7 @@ public class OtherButton : MonoBehaviour
         // 1.
         Time.timeScale = 0.0f;
 
-        YiSiPanel.SetActive(true);
+        YinSiPanel.SetActive(true);
         KeFuPanel.SetActive(false);
         IsClick = true;
     }
@@ -92,7 +92,7 @@ public class OtherButton : MonoBehaviour
     {
         IsClick = true;
         KeFuPanel.SetActive(true);
-        YiSiPanel.SetActive(false);
+        YinSiPanel.SetActive(false);
         Time.timeScale = 0.0f;
     }
     void Update()

@@ -21,7 +21,7 @@ public class UIManager : MonoBehaviour
     int coins;
     float maxDist;
 
-    GameObject Finsh_Lines;
+    GameObject Finish_Lines;
     TMP_FontAsset TMPFont;
     GameObject KeFuAndYinsiPanel;
 
