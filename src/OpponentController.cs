@@ -66,12 +66,12 @@ public class OpponentController : MonoBehaviour
             Destroy(gameObject, 5);
         }
     }
-    void OpponentSpawning(GameObject col)
+    void OpponentSpawning(GameObject obstacle)
     {
         // Respawns 5 units above the first child of the obstacle's parent, keeping the current x
         // and z.
-        float spawnOffset = col.transform.parent.GetChild(0).transform.position.y;
-        Vector3 opponentSpawnPos = new Vector3(transform.position.x, spawnOffset + 5, transform.position.z);
+        float stagePos = obstacle.transform.parent.GetChild(0).position.y;
+        Vector3 opponentSpawnPos = new Vector3(transform.position.x, stagePos + 5, transform.position.z);
         InGameManager.instance.StartCoroutine(InGameManager.instance.InitiateOpponentSpawn(opponentSpawnPos, this.gameObject));
     }
 

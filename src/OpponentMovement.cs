@@ -16,7 +16,7 @@ public class OpponentMovement : MonoBehaviour
     Animator animator;
     private float jumpSpeed = 20;
 
-    private Rigidbody playerRb;
+    private Rigidbody opponentRb;
 
     public Transform rayOrigin;
 
@@ -41,7 +41,7 @@ public class OpponentMovement : MonoBehaviour
         {
             instance = this;
         }
-        playerRb = GetComponent<Rigidbody>();
+        opponentRb = GetComponent<Rigidbody>();
         animator = GetComponent<Animator>();
         axe.GetComponent<BoxCollider>().enabled = false;
 

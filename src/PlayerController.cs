@@ -193,17 +193,17 @@ public class PlayerController : MonoBehaviour
     /// Respawns the player 5 units above the first child of the obstacle's parent; for "Circle"
     /// another 5 is added, e.g. a first child at y=20 gives a spawn at y=30.
     /// </summary>
-    void PlayerSpawning(GameObject col)
+    void PlayerSpawning(GameObject obstacle)
     {
         FindObjectOfType<CameraFollow>().killed = true;
         float stagePos;
-        if(col.gameObject.name == "Circle")
+        if(obstacle.name == "Circle")
         {
-            stagePos = col.transform.parent.GetChild(0).transform.position.y + 5;
+            stagePos = obstacle.transform.parent.GetChild(0).position.y + 5;
         }
         else
         {
-            stagePos = col.transform.parent.GetChild(0).transform.position.y;
+            stagePos = obstacle.transform.parent.GetChild(0).position.y;
         }
         Vector3 spawnPos = new Vector3(transform.position.x, stagePos + 5, transform.position.z);
         InGameManager.instance.StartCoroutine(InGameManager.instance.InitiatePlayerSpawn(spawnPos, gameObject));
