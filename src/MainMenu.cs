@@ -13,7 +13,7 @@ public class MainMenu : MonoBehaviour
     {
         jiankang = GameObject.Find("Canvas/jiankang");
         yield return  new WaitForSeconds(2);
-        jiankang.gameObject.SetActive(false);
+        jiankang.SetActive(false);
         Invoke(nameof(nextScene),3);
     }
 

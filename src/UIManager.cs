@@ -79,7 +79,7 @@ public class UIManager : MonoBehaviour
         // The level shown comes from the saved "levelnumber" value and defaults to 1 when nothing
         // is saved.
         levelNumber.text = "关卡 " + PlayerPrefs.GetInt("levelnumber", 1).ToString();
-        levelNumber.GetComponent<TextMeshProUGUI>().font = TMPFont;
+        levelNumber.font = TMPFont;
         // Labels are replaced only in scenes with build index 2 or above; scenes 0 and 1 keep
         // their own text.
         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex > 1)
