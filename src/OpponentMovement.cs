@@ -62,7 +62,7 @@ public class OpponentMovement : MonoBehaviour
     }
     void Update()
     {
-        RaycastHit hit = default;
+        RaycastHit hit;
         // A hit on any other tag leaves obstacleDetected unchanged; it is cleared only when the
         // 5-unit ray hits nothing.
         if (Physics.Raycast(rayOrigin.position, -Vector3.up, out hit, 5))

@@ -31,13 +31,13 @@ public class ParticleManager : MonoBehaviour
     //Create Player Destroy Effect
     public void PlayerDeathEffect(Vector3 pos)
     {
-        GameObject breakable = Instantiate(playeBreakable, pos, Quaternion.identity);
+        Instantiate(playeBreakable, pos, Quaternion.identity);
     }
 
     //Create Opponent Destroy Effect
     public void OpponentDeathEffect(Vector3 pos)
     {
-        GameObject breakable = Instantiate(opponentBreakable, pos, Quaternion.identity);
+        Instantiate(opponentBreakable, pos, Quaternion.identity);
     }
 
     //Create Blood Effect
