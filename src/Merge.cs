@@ -7,7 +7,7 @@ using DG.Tweening;
 public class Merge : MonoBehaviour
 {
     private float callDelay = 0.3f;
-    private float moveDelay = 1f;
+    private float moveDuration = 1f;
 
     Vector3 playerPos;
     void Start()
@@ -30,7 +30,7 @@ public class Merge : MonoBehaviour
         transform.DOLocalMove(dir * 5, 1).SetDelay(0.1f).OnComplete(() =>
         {
             transform.DOLocalRotate(new Vector3(90, 90, 90), 2, RotateMode.Fast);
-            transform.DOMove(new Vector3(movePos.x, movePos.y + 1.5f, movePos.z), moveDelay).OnComplete(() =>
+            transform.DOMove(new Vector3(movePos.x, movePos.y + 1.5f, movePos.z), moveDuration).OnComplete(() =>
             {
                 Destroy(transform.parent.gameObject);
             });

@@ -6,7 +6,7 @@ using DG.Tweening;
 public class MergeOpponent : MonoBehaviour
 {
     private float callDelay = 0.3f;
-    private float moveDelay = 1f;
+    private float moveDuration = 1f;
 
     Vector3 opponentPos;
 
@@ -26,7 +26,7 @@ public class MergeOpponent : MonoBehaviour
         transform.DOLocalMove(dir * 4, 1).SetDelay(0.1f).OnComplete(() =>
         {
             transform.DOLocalRotate(new Vector3(90, 90, 90), 2, RotateMode.Fast);
-            transform.DOMove(new Vector3(movePos.x, movePos.y + 1.5f, movePos.z), moveDelay).OnComplete(() =>
+            transform.DOMove(new Vector3(movePos.x, movePos.y + 1.5f, movePos.z), moveDuration).OnComplete(() =>
             {
                 // Each shard destroys the shared parent, so the first to finish removes all the
                 // rest.
